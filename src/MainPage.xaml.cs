@@ -35,7 +35,7 @@ namespace WlanSIM
         {
             // Only one restart tile should exist. The search matches any active tile whose
             // navigation URI contains the given text.
-            var tile = ShellTile.ActiveTiles.FirstOrDefault(x => x.NavigationUri.ToString().Contains("重启"));
+            var tile = ShellTile.ActiveTiles.FirstOrDefault(x => x.NavigationUri.ToString().Contains("tile"));
 
             if (tile == null)
             {

@@ -101,10 +101,11 @@ namespace WlanSIM.Tests
         }
 
         [Fact]
-        public void PinCreatesTheRestartTile()
+        public void PinCreatesTheRestartTileOnce()
         {
             Navigate("/MainPage.xaml");
             Assert.Equal(new[] { "tile 重启手机 /MainPage.xaml?parameter=tile /Background.png" }, TapPin());
+            Assert.Equal(new[] { "MessageBox [] You already pinned the restart tile." }, TapPin());
             Assert.Equal("/MainPage.xaml?parameter=tile", ShellTile.ActiveTiles.Single().NavigationUri.ToString());
         }
 
