@@ -29,6 +29,7 @@ namespace WlanSIM
             {
                 settings.Add("messageBox", true);
             }
+            ((ToggleSwitch)FindName("toggleSwitchAsk")).IsChecked = Convert.ToBoolean(settings["messageBox"]);
         }
 
         private void ApplicationBarIconButton_Click(object sender, EventArgs e)

@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.IO.IsolatedStorage;
 using System.Linq;
+using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
 using Stubs;
 using Xunit;
@@ -98,6 +99,23 @@ namespace WlanSIM.Tests
             Navigate("/MainPage.xaml");
             string[] expected = Values.Append(Question).Concat(Enumerable.Repeat(Reboot, reboots)).ToArray();
             Assert.Equal(expected, Tap("buttonRestart", answer));
+        }
+
+        [Fact]
+        public void SwitchOffRebootsWithoutAskingOnLaterLaunchesToo()
+        {
+            Navigate("/MainPage.xaml");
+            Assert.True(((ToggleSwitch)Page.FindName("toggleSwitchAsk")).IsChecked);
+            Tap("toggleSwitchAsk");
+            Assert.Equal(Values.Append(Reboot), Tap("buttonRestart"));
+
+            var later = new MainPage();
+            Assert.Equal(false, later.settings["messageBox"]);
+            Assert.False(((ToggleSwitch)later.FindName("toggleSwitchAsk")).IsChecked);
+
+            // Turned back on, it asks again.
+            Tap("toggleSwitchAsk");
+            Assert.Equal(true, Page.settings["messageBox"]);
         }
 
         [Fact]
