@@ -22,8 +22,7 @@ namespace Example
                 {
                     var page = (PhoneApplicationPage)app.RootFrame.Content;
                     string name = line.StartsWith("tap ") ? line.Substring(4) : null;
-                    ShellTile tile = ShellTile.ActiveTiles.FirstOrDefault();
-                    if (line == "tile" && tile != null)
+                    if (line == "tile" && ShellTile.ActiveTiles.FirstOrDefault() is ShellTile tile)
                     {
                         app.RootFrame.Navigate(tile.NavigationUri);
                     }
