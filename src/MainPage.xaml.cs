@@ -189,16 +189,19 @@ namespace WlanSIM
 
         /// <summary>
         /// The ask-before-reboot setting lives in isolated storage so that rebootPhone reads the
-        /// same value on later launches, including launches from the tile.
+        /// same value on later launches, including launches from the tile. It is saved at once,
+        /// because a reboot ends the app before the settings would be saved on closing.
         /// </summary>
         private void toggleSwitchAsk_Checked(object sender, RoutedEventArgs e)
         {
             settings["messageBox"] = true;
+            settings.Save();
         }
 
         private void toggleSwitchAsk_Unchecked(object sender, RoutedEventArgs e)
         {
             settings["messageBox"] = false;
+            settings.Save();
         }
 
         protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
@@ -215,8 +218,12 @@ namespace WlanSIM
                 rebootPhone();
                 // Reached only when no reboot happened, either because the prompt was cancelled or
                 // because the shutdown call returned. Going back leaves the page instead of
-                // showing it after a tile launch.
-                NavigationService.GoBack();
+                // showing it after a tile launch, where there is a page to go back to; a tile that
+                // opened the app afresh leaves the page shown.
+                if (NavigationService.CanGoBack)
+                {
+                    NavigationService.GoBack();
+                }
             }
         }
 

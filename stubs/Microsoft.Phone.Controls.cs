@@ -52,6 +52,11 @@ namespace Microsoft.Phone.Controls
             return true;
         }
 
+        public bool CanGoBack
+        {
+            get { return backStack.Count > 0; }
+        }
+
         public void GoBack()
         {
             if (backStack.Count == 0)

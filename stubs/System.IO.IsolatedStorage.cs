@@ -1,5 +1,5 @@
 // Stand-in for Silverlight's IsolatedStorageSettings: the app's settings, kept in memory for the
-// process.
+// process, so Save has nothing to write.
 using System.Collections.Generic;
 
 namespace System.IO.IsolatedStorage
@@ -24,6 +24,10 @@ namespace System.IO.IsolatedStorage
         public void Add(string key, object value)
         {
             values.Add(key, value);
+        }
+
+        public void Save()
+        {
         }
 
         public void Clear()

@@ -14,6 +14,11 @@ namespace System.Windows.Navigation
             this.frame = frame;
         }
 
+        public bool CanGoBack
+        {
+            get { return frame.CanGoBack; }
+        }
+
         public void GoBack()
         {
             frame.GoBack();
