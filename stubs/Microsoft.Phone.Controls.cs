@@ -59,7 +59,7 @@ namespace Microsoft.Phone.Controls
 
         public void GoBack()
         {
-            if (backStack.Count == 0)
+            if (!CanGoBack)
             {
                 throw new InvalidOperationException("There is no page to go back to.");
             }
