@@ -130,17 +130,12 @@ namespace WlanSIM.Tests
         [Fact]
         public void TileLaunchAsksThenRebootsAndGoesBack()
         {
-            Navigate("/MainPage.xaml");
+            // A tile opens a fresh app, with no page to go back to: cancelled, the page stays.
+            Assert.Equal(new[] { "navigate /MainPage.xaml?parameter=tile", Question }, Navigate("/MainPage.xaml?parameter=tile", "Cancel"));
             MainPage first = Page;
             string[] expected = { "navigate /MainPage.xaml?parameter=tile", Question, Reboot, "back" };
             Assert.Equal(expected, Navigate("/MainPage.xaml?parameter=tile", "OK"));
             Assert.Same(first, Page);
-
-            // A tile opens a fresh app, with no page to go back to: cancelled, the page stays.
-            var launched = new App();
-            var cancelled = Run("Cancel", () => launched.RootFrame.Navigate(new Uri("/MainPage.xaml?parameter=tile", UriKind.Relative)));
-            Assert.Equal(new[] { "navigate /MainPage.xaml?parameter=tile", Question }, cancelled);
-            Assert.IsType<MainPage>(launched.RootFrame.Content);
         }
 
         [Fact]
